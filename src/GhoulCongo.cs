@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Spawns a line of three ghouls spread across the road, each 7 further back along the path.
+/// </summary>
+public class GhoulCongo : RoadProp
+{
+    public Ghoul GhoulGuy;
+
+    List<Ghoul> m_ghouls = new List<Ghoul>();
+
+
+    public override void Place(PathOrbiter _Orbiter)
+    {
+        _Orbiter.SetSideDistance(0.0f);
+        base.Place(_Orbiter);
+
+        // Moves 21 ahead first, so the three -7 steps end back at the starting point.
+        _Orbiter.OffsetByAlphaGuesstimate(21.0f);
+        float LeftBoundry = JabMath.RandomFloatInRange(-4.0f, -1.0f);
+        float RightBoundry = JabMath.RandomFloatInRange(1.0f, 4.0f);
+        bool GoingRight = JabMath.RandomIntInRange(0, 2) == 1;
+        for (int i = 0; i < 3; ++i)
+        {
+            // i/3 gives 0, 1/3 and 2/3, so the ghouls never reach RightBoundry. For example, -3 to
+            // 3 gives -3, -1 and 1.
+            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, (float)i / 3.0f));
+            _Orbiter.OffsetByAlphaGuesstimate(-7.0f);
+            Ghoul Squirrel = GameObject.Instantiate(GhoulGuy.gameObject).GetComponent<Ghoul>();
+            Squirrel.transform.parent = transform;
+            Squirrel.transform.position = _Orbiter.SidePathPosition;
+            Squirrel.transform.localPosition += Vector3.up *3.0f;
+            Squirrel.transform.forward = -_Orbiter.PathForward;
+            // Every ghoul in the line shares one direction, so they strafe in step.
+            Squirrel.GoingRight = GoingRight;
+            
+
+            JabSingleton<PushToFloor>.Instance.SetToFloor(Squirrel.gameObject, 0.75f);
+            m_ghouls.Add(Squirrel);
+        }
+
+    }
+
+}
