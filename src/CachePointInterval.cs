@@ -46,22 +46,14 @@ public class CachePointInterval : PathOrbiter
     public CachePoint GetCachedPoint(float _Alpha, int _Distance)
     {
         CachePoint nearestPoint = null;
-        float last = int.MaxValue;
 
         for (int CachePointIt = 0; CachePointIt < m_points.Count; CachePointIt++)
         {
-            // Keeps the first point, then breaks when a point is not closer to _Alpha than the
-            // first one; _Distance is not used.
-            if (nearestPoint == null || Mathf.Abs(last - _Alpha) < Mathf.Abs(m_points[CachePointIt].Alpha - _Alpha))
+            // Keeps the point whose alpha is nearest to _Alpha; _Distance is not used.
+            if (nearestPoint == null || Mathf.Abs(m_points[CachePointIt].Alpha - _Alpha) < Mathf.Abs(nearestPoint.Alpha - _Alpha))
             {
                 nearestPoint = m_points[CachePointIt];
-
-                if (Mathf.Abs(last - _Alpha) < Mathf.Abs(m_points[CachePointIt].Alpha - _Alpha))
-                    break;
             }
-
-            last = _Alpha;
-
         }
 
         return nearestPoint;

@@ -39,12 +39,13 @@ public class EnemyPopulate : JabJect
 		}
 		if(Props.Length > 1)
 		{
-			// Rerolls while the pick equals m_madeLast.
+			// Rerolls while the pick equals the last one made.
 			do
 			{
 				indexToMake = JabMath.RandomIntInRange(0, Props.Length);
 			} while(indexToMake == m_madeLast);
 		}
+		m_madeLast = indexToMake;
 		
 		return Props[indexToMake];
 	}

@@ -23,9 +23,9 @@ public class GhoulCongo : RoadProp
         bool GoingRight = JabMath.RandomIntInRange(0, 2) == 1;
         for (int i = 0; i < 3; ++i)
         {
-            // i/3 gives 0, 1/3 and 2/3, so the ghouls never reach RightBoundry. For example, -3 to
-            // 3 gives -3, -1 and 1.
-            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, (float)i / 3.0f));
+            // i/2 gives 0, 1/2 and 1, so the ghouls stand from LeftBoundry to RightBoundry. For
+            // example, -3 to 3 gives -3, 0 and 3.
+            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, (float)i / 2.0f));
             _Orbiter.OffsetByAlphaGuesstimate(-7.0f);
             Ghoul Squirrel = GameObject.Instantiate(GhoulGuy.gameObject).GetComponent<Ghoul>();
             Squirrel.transform.parent = transform;

@@ -25,7 +25,7 @@ public class JabAdMobFullScreen : JabSingleton<JabAdMobFullScreen>
 	
 	public bool IsAdReady
 	{
-		get{return false;}
+		get{return m_adReady;}
 	}
 	
 	

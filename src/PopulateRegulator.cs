@@ -31,8 +31,39 @@ public class PopulateRegulator : JabSingleton<PopulateRegulator>
 	public EnemyPopulate CratesPopulate;
 	public EnemyPopulate RampPopulate;
 	private float m_playerTravelBeforeRivalSpawn = 300.0f;
+	private float m_distanceTravelled = 0.0f;
 
+	void Start()
+	{
+		JabSingleton<GameManager>.Instance.OnGameReset += OnGameReset;
+	}
+
+	void OnGameReset(JabJect _J, object _O)
+	{
+		m_distanceTravelled = 0.0f;
+	}
+
+	/// <summary>
+	/// Moves each regulated spacing from its start figure to its final one as the travel reaches
+	/// MaxDistance; the other populates keep their own.
+	/// </summary>
 	void FixedUpdate()
 	{
+		m_distanceTravelled += JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
+		float progress = Mathf.Clamp01(m_distanceTravelled / MaxDistance);
+		SetFrequency(RoadWreckagePopulate, m_startRoadWreckagePopulate, m_finalRoadWreckagePopulate, progress);
+		SetFrequency(ZombiePopulate, m_startZombiePopulate, m_finalZombiePopulate, progress);
+		SetFrequency(BillboardPopulate, m_startBillboardPopualte, m_finalBillboardPopualte, progress);
+		SetFrequency(LongCarPopulate, m_startLongCarPopulate, m_finalLongCarPopulate, progress);
+		SetFrequency(CratesPopulate, m_startCratePopulate, m_finalCratePopulate, progress);
+		SetFrequency(GargoylePopulate, m_startGargoylePopulate, m_finalGargoylePopulate, progress);
+	}
+
+	void SetFrequency(EnemyPopulate _Populate, float _Start, float _Final, float _Progress)
+	{
+		if(_Populate != null)
+		{
+			_Populate.PopulateFrequency = JabMath.LinearInterpolate(_Start, _Final, _Progress);
+		}
 	}
 }

@@ -89,12 +89,12 @@ public class UpgradeTypes : JabSingleton<UpgradeTypes> {
             // increments here.
             newer.transform.localPosition = Vector3.zero - new Vector3(0, ((i++ * 6) + newer.transform.FindChild("BG").GetComponent<Renderer>().bounds.size.y / 2), 0);            
 
-            // SetCost runs before IsCommodity is assigned, so this first refresh uses the prefab's
-            // value.
+            // IsCommodity is assigned before SetCost, so the first refresh prices the row as
+            // configured.
+            newer.IsCommodity = UpgradeConfig.Commodity;
             newer.Button.GetComponent<UpgradeButton>().SetCost();
             newer.Description = UpgradeConfig.Description;
             newer.Title = UpgradeConfig.UpgradeDisplayName;            
-            newer.IsCommodity = UpgradeConfig.Commodity;
 
             newer.IconSpriteName = UpgradeConfig.UpgradeIcon;
 

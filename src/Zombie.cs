@@ -279,16 +279,16 @@ public class Zombie : Enemy
 		
 		GameObject zombieModel = null;
 		
-		// Female and male select the opposite model arrays.
+		// The model comes from the array of the flagged sex, as the gibs do.
 		m_isFemale = JabMath.RandomIntInRange(0, 2) == 1;
 		
 		if(m_isFemale)
 		{
-			zombieModel = (GameObject) GameObject.Instantiate(MaleZombieModels[JabMath.RandomIntInRange(0, MaleZombieModels.Length)]);
+			zombieModel = (GameObject) GameObject.Instantiate(FemaleZombieModels[JabMath.RandomIntInRange(0, FemaleZombieModels.Length)]);
 		}
 		else
 		{
-			zombieModel = (GameObject) GameObject.Instantiate(FemaleZombieModels[JabMath.RandomIntInRange(0, FemaleZombieModels.Length)]);			
+			zombieModel = (GameObject) GameObject.Instantiate(MaleZombieModels[JabMath.RandomIntInRange(0, MaleZombieModels.Length)]);			
 		}
 		
 		zombieModel.transform.parent = transform;
