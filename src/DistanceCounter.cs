@@ -7,13 +7,12 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
 {
     #region Fields
     private Vector3 m_lastPosition;
-    private bool m_measured = false;
     private float m_distanceTravelled = 0.0f;
     #endregion
 
     #region Properties
     /// <summary>
-    /// The player's travel in the last fixed step; 0 on the first step.
+    /// The player's travel in the last fixed step.
     /// </summary>
     public float DistanceTravelledLastFixedUpdate
     {
@@ -22,12 +21,16 @@ public class DistanceCounter : JabSingleton<DistanceCounter>
     #endregion
 
     #region Unity overrides
+    protected void Start()
+    {
+        m_lastPosition = JabSingleton<Player>.Instance.Position;
+    }
+
     protected void FixedUpdate()
     {
         Vector3 position = JabSingleton<Player>.Instance.Position;
-        m_distanceTravelled = m_measured ? (position - m_lastPosition).magnitude : 0.0f;
+        m_distanceTravelled = (position - m_lastPosition).magnitude;
         m_lastPosition = position;
-        m_measured = true;
     }
     #endregion
 }
