@@ -1,5 +1,6 @@
 // Stand-in for the AdMob Android ad plug-in: keeps the banner that is created, shown and loaded; no ad service.
 using System;
+using UnityEngine;
 
 /// <summary>
 /// Banner sizes.
@@ -24,57 +25,15 @@ public enum AdMobAdPlacement
 /// </summary>
 public static class AdMobAndroid
 {
-    #region Static variables and functions
-    private static bool m_hasBanner = false;
-    private static AdMobAndroidAd m_bannerType = AdMobAndroidAd.smartBanner;
-    private static AdMobAdPlacement m_bannerPlacement = AdMobAdPlacement.TopCenter;
-    private static bool m_bannerHidden = false;
-    private static int m_adsLoaded = 0;
-    #endregion
-
     #region Properties
-    public static bool HasBanner
-    {
-        get
-        {
-            return m_hasBanner;
-        }
-    }
-
-    public static AdMobAndroidAd BannerType
-    {
-        get
-        {
-            return m_bannerType;
-        }
-    }
-
-    public static AdMobAdPlacement BannerPlacement
-    {
-        get
-        {
-            return m_bannerPlacement;
-        }
-    }
-
-    public static bool BannerHidden
-    {
-        get
-        {
-            return m_bannerHidden;
-        }
-    }
-
+    public static bool HasBanner { get; private set; }
+    public static AdMobAndroidAd BannerType { get; private set; }
+    public static AdMobAdPlacement BannerPlacement { get; private set; }
+    public static bool BannerHidden { get; private set; }
     /// <summary>
     /// How many ads have been loaded into banners.
     /// </summary>
-    public static int AdsLoaded
-    {
-        get
-        {
-            return m_adsLoaded;
-        }
-    }
+    public static int AdsLoaded { get; private set; }
     #endregion
 
     /// <summary>
@@ -82,36 +41,34 @@ public static class AdMobAndroid
     /// </summary>
     public static void createBanner(string _AdUnitId, AdMobAndroidAd _Type, AdMobAdPlacement _Placement)
     {
-        m_hasBanner = true;
-        m_bannerType = _Type;
-        m_bannerPlacement = _Placement;
-        m_bannerHidden = false;
+        HasBanner = true;
+        BannerType = _Type;
+        BannerPlacement = _Placement;
+        BannerHidden = false;
     }
 
     public static void hideBanner(bool _Hide)
     {
-        if (m_hasBanner)
-        {
-            m_bannerHidden = _Hide;
-        }
+        BannerHidden = HasBanner && _Hide;
     }
 
     /// <summary>
-    /// Loads a new ad into the banner, if there is one, and reports its arrival.
+    /// Loads a new ad into the banner, if there is one; its arrival is reported on the next frame,
+    /// as an ad comes over the network.
     /// </summary>
     public static void refreshAd()
     {
-        if (m_hasBanner)
+        if (HasBanner)
         {
-            m_adsLoaded++;
-            AdMobAndroidManager.RaiseReceivedAd();
+            AdsLoaded++;
+            new GameObject("AdMobAdArrival").AddComponent<AdMobAdArrival>();
         }
     }
 
     public static void destroyBanner()
     {
-        m_hasBanner = false;
-        m_bannerHidden = false;
+        HasBanner = false;
+        BannerHidden = false;
     }
 
     /// <summary>
@@ -119,12 +76,26 @@ public static class AdMobAndroid
     /// </summary>
     public static void Reset()
     {
-        m_hasBanner = false;
-        m_bannerType = AdMobAndroidAd.smartBanner;
-        m_bannerPlacement = AdMobAdPlacement.TopCenter;
-        m_bannerHidden = false;
-        m_adsLoaded = 0;
-        AdMobAndroidManager.ClearEvents();
+        destroyBanner();
+        BannerType = AdMobAndroidAd.smartBanner;
+        BannerPlacement = AdMobAdPlacement.TopCenter;
+        AdsLoaded = 0;
+        AdMobAndroidManager.receivedAdEvent = null;
+    }
+}
+
+/// <summary>
+/// Reports one loaded ad in its first frame, then goes.
+/// </summary>
+internal class AdMobAdArrival : MonoBehaviour
+{
+    void Update()
+    {
+        if (AdMobAndroidManager.receivedAdEvent != null)
+        {
+            AdMobAndroidManager.receivedAdEvent();
+        }
+        Destroy(gameObject);
     }
 }
 
@@ -133,20 +104,5 @@ public static class AdMobAndroid
 /// </summary>
 public static class AdMobAndroidManager
 {
-    #region Events
-    public static event Action receivedAdEvent;
-    #endregion
-
-    internal static void RaiseReceivedAd()
-    {
-        if (receivedAdEvent != null)
-        {
-            receivedAdEvent();
-        }
-    }
-
-    internal static void ClearEvents()
-    {
-        receivedAdEvent = null;
-    }
+    public static Action receivedAdEvent;
 }
