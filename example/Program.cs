@@ -43,6 +43,7 @@ public static class Program
         EngineHost.PrefsPath = Path.Combine(Path.GetTempPath(), "ZombieBikeExample", "playerprefs.json");
         EngineHost.ClearPrefs();
 
+        LoadAds();
         BuildScene();
         Play(seconds);
 
@@ -68,10 +69,11 @@ public static class Program
             if (frame % FramesPerSecond == 0 || frame == frames)
             {
                 Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-                    "{0,5:0.0}s  distance {1,6:0.0}  props {2}  cash {3} saved {4}  killed {5}  ammo {6}  {7}{8}",
+                    "{0,5:0.0}s  distance {1,6:0.0}  props {2}  cash {3} saved {4}  killed {5}  ammo {6}  banner {9}  {7}{8}",
                     frame / (float)FramesPerSecond, distance, PropsAlive(), m_cash.TotalCashInGame,
                     m_gameSettings.TotalSavedCash, m_gameSettings.NumZombiesKilled, m_shotgunArm.Ammo,
-                    m_gameManager.State, m_jabTime.IsPaused ? " paused" : string.Empty));
+                    m_gameManager.State, m_jabTime.IsPaused ? " paused" : string.Empty,
+                    AdMobAndroid.HasBanner && !AdMobAndroid.BannerHidden ? "on" : "off"));
             }
         }
     }
@@ -100,6 +102,24 @@ public static class Program
     #endregion
 
     #region Scene
+    /// <summary>
+    /// The ad manager starts before the play scene, as the game's loading screen: for a second of
+    /// frames at real pace it asks the stats server for its banner timings (reached through the
+    /// http_proxy setting) and shows the square ad while no game exists.
+    /// </summary>
+    static void LoadAds()
+    {
+        GameObject ads = new GameObject("Ads");
+        ads.AddComponent<JabAdManager>();
+        ads.AddComponent<JabAdMobFullScreen>();
+        ads.AddComponent<SZAdManager>();
+        for (int frame = 0; frame < FramesPerSecond; frame++)
+        {
+            EngineHost.Frame();
+            System.Threading.Thread.Sleep(20);
+        }
+    }
+
     /// <summary>
     /// The scene in the order its scripts run: road and rider first, so the distance counter starts
     /// from where the rider stands on the road, and it and the populates see each frame's move.

@@ -1,155 +1,85 @@
-// Stand-in for the game engine's Component, Behaviour and MonoBehaviour: the parts attached to a
-// GameObject, and the scripts that the host drives by message name.
+// Stand-in for the game engine's Component, Behaviour and MonoBehaviour (scripts driven by message name).
 using System;
 using System.Collections;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>A part of a GameObject, named after it.</summary>
+public class Component : Object
 {
-    /// <summary>
-    /// A part of a GameObject.
-    /// </summary>
-    public class Component : Object
+    internal GameObject m_gameObject;
+
+    public GameObject gameObject => m_gameObject;
+    public Transform transform => m_gameObject.transform;
+    public override string name { get => m_gameObject.name; set => m_gameObject.name = value; }
+
+    #region Components
+    public T GetComponent<T>() => m_gameObject.GetComponent<T>();
+    public Component GetComponent(Type _Type) => m_gameObject.GetComponent(_Type);
+    public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
+    public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
+    public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
+    public T[] GetComponentsInChildren<T>(bool _IncludeInactive) => m_gameObject.GetComponentsInChildren<T>(_IncludeInactive);
+    public void SendMessage(string _MethodName) => m_gameObject.SendMessage(_MethodName);
+    public void SendMessage(string _MethodName, object _Value) => m_gameObject.SendMessage(_MethodName, _Value);
+    #endregion
+
+    /// <summary>Takes over _Original's state; _Map maps references into the copy.</summary>
+    internal virtual void CopyFrom(Component _Original, Func<Object, Object> _Map)
     {
-        #region Fields
-        internal GameObject m_gameObject;
-        #endregion
-
-        #region Properties
-        public GameObject gameObject => m_gameObject;
-        public Transform transform => m_gameObject.transform;
-
-        /// <summary>
-        /// A component is named after its GameObject.
-        /// </summary>
-        public override string name
-        {
-            get { return m_gameObject.name; }
-            set { m_gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-        #endregion
-
-        #region Components
-        public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-        public Component GetComponent(Type _Type) => m_gameObject.GetComponent(_Type);
-        public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool _IncludeInactive) => m_gameObject.GetComponentsInChildren<T>(_IncludeInactive);
-        public bool CompareTag(string _Tag) => m_gameObject.CompareTag(_Tag);
-        public void SendMessage(string _MethodName) => m_gameObject.SendMessage(_MethodName);
-        public void SendMessage(string _MethodName, object _Value) => m_gameObject.SendMessage(_MethodName, _Value);
-        #endregion
-
-        #region Cloning
-        /// <summary>
-        /// Takes over the state of _Original, the component this one is a copy of; _Map turns a
-        /// reference into the copied hierarchy into its copy.
-        /// </summary>
-        internal virtual void CopyFrom(Component _Original, Func<Object, Object> _Map)
-        {
-        }
-        #endregion
     }
+}
 
-    /// <summary>
-    /// A component that can be enabled and disabled.
-    /// </summary>
-    public class Behaviour : Component
+/// <summary>A component that can be enabled and disabled.</summary>
+public class Behaviour : Component
+{
+    bool m_enabled = true;
+
+    /// <summary>A script gets OnEnable or OnDisable when this changes.</summary>
+    public bool enabled
     {
-        #region Fields
-        bool m_enabled = true;
-        #endregion
-
-        #region Properties
-        /// <summary>
-        /// A script gets OnEnable or OnDisable when this changes on an active object.
-        /// </summary>
-        public bool enabled
+        get => m_enabled;
+        set
         {
-            get
+            if (m_enabled != value)
             {
-                return m_enabled;
+                m_enabled = value;
+                EnabledChanged();
             }
-            set
-            {
-                if (m_enabled != value)
-                {
-                    m_enabled = value;
-                    EnabledChanged();
-                }
-            }
-        }
-
-        public bool isActiveAndEnabled => m_enabled && m_gameObject.activeInHierarchy;
-        #endregion
-
-        internal virtual void EnabledChanged()
-        {
-        }
-
-        internal override void CopyFrom(Component _Original, Func<Object, Object> _Map)
-        {
-            m_enabled = ((Behaviour)_Original).m_enabled;
         }
     }
 
-    /// <summary>
-    /// Base of game scripts. The host calls their Awake, OnEnable, Start, FixedUpdate, Update,
-    /// OnDisable and OnDestroy by name, and runs their coroutines.
-    /// </summary>
-    public class MonoBehaviour : Behaviour
+    public bool isActiveAndEnabled => m_enabled && m_gameObject.activeInHierarchy;
+
+    internal virtual void EnabledChanged()
     {
-        #region Fields
-        internal bool m_awoken;
-        internal bool m_started;
-        #endregion
+    }
 
-        #region Coroutines
-        /// <summary>
-        /// Runs _Routine now up to its first yield, then resumes it frame by frame.
-        /// </summary>
-        public Coroutine StartCoroutine(IEnumerator _Routine)
-        {
-            return World.StartCoroutine(this, _Routine);
-        }
+    internal override void CopyFrom(Component _Original, Func<Object, Object> _Map) => m_enabled = ((Behaviour)_Original).m_enabled;
+}
 
-        public void StopCoroutine(Coroutine _Routine)
-        {
-            if (_Routine != null)
-            {
-                _Routine.Stop();
-            }
-        }
+/// <summary>Base of game scripts: the host calls their messages by name.</summary>
+public class MonoBehaviour : Behaviour
+{
+    internal bool m_awoken;
+    internal bool m_started;
 
-        public void StopAllCoroutines()
-        {
-            World.StopCoroutines(this);
-        }
-        #endregion
+    /// <summary>Runs _Routine up to its first yield now, then frame by frame.</summary>
+    public Coroutine StartCoroutine(IEnumerator _Routine) => World.StartCoroutine(this, _Routine);
 
-        public static void print(object _Message)
-        {
-            Debug.Log(_Message);
-        }
+    public static void print(object _Message) => Debug.Log(_Message);
 
-        internal override void EnabledChanged()
+    internal override void EnabledChanged()
+    {
+        if (m_awoken && m_gameObject.activeInHierarchy)
         {
-            if (m_awoken && m_gameObject.activeInHierarchy)
-            {
-                World.Call(this, enabled ? "OnEnable" : "OnDisable");
-            }
+            World.Call(this, enabled ? "OnEnable" : "OnDisable");
         }
+    }
 
-        internal override void CopyFrom(Component _Original, Func<Object, Object> _Map)
-        {
-            base.CopyFrom(_Original, _Map);
-            Cloner.CopyFields(_Original, this, _Map);
-        }
+    internal override void CopyFrom(Component _Original, Func<Object, Object> _Map)
+    {
+        base.CopyFrom(_Original, _Map);
+        Cloner.CopyFields(_Original, this, _Map);
     }
 }

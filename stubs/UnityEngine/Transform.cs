@@ -1,206 +1,117 @@
-// Stand-in for the game engine's Transform: position, rotation and scale relative to a parent, and
-// the parent-child hierarchy.
+// Stand-in for the game engine's Transform: position, rotation and scale under a parent, and children.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>Position, rotation and scale under its parent, and the children in order.</summary>
+public class Transform : Component
 {
-    /// <summary>
-    /// Where a GameObject is: local position, rotation and scale under its parent, and its children
-    /// in order.
-    /// </summary>
-    public class Transform : Component
+    Vector3 m_localPosition = Vector3.zero;
+    Quaternion m_localRotation = Quaternion.identity;
+    Vector3 m_localScale = Vector3.one;
+    internal Transform m_parent;
+    internal readonly List<Transform> m_children = new();
+
+    internal Transform()
     {
-        #region Fields
-        Vector3 m_localPosition = Vector3.zero;
-        Quaternion m_localRotation = Quaternion.identity;
-        Vector3 m_localScale = Vector3.one;
-        internal Transform m_parent;
-        internal readonly List<Transform> m_children = new List<Transform>();
-        #endregion
+    }
 
-        internal Transform()
+    #region Position, rotation and scale
+    public Vector3 localPosition { get => m_localPosition; set => m_localPosition = value; }
+    public Quaternion localRotation { get => m_localRotation; set => m_localRotation = value; }
+    public Vector3 localScale { get => m_localScale; set => m_localScale = value; }
+
+    public Vector3 position
+    {
+        get => m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition);
+        set => m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value);
+    }
+
+    public Quaternion rotation
+    {
+        get => m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation;
+        set => m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
+    }
+
+    public Vector3 eulerAngles => rotation.ToEulerAngles();
+    Vector3 LossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.LossyScale, m_localScale);
+    #endregion
+
+    #region Axes
+    /// <summary>Setting it looks that way with up kept up.</summary>
+    public Vector3 forward
+    {
+        get => rotation * Vector3.forward;
+        set
         {
-        }
-
-        #region Local
-        public Vector3 localPosition
-        {
-            get { return m_localPosition; }
-            set { m_localPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return m_localRotation; }
-            set { m_localRotation = value; }
-        }
-
-        public Vector3 localScale
-        {
-            get { return m_localScale; }
-            set { m_localScale = value; }
-        }
-        #endregion
-
-        #region World
-        public Vector3 position
-        {
-            get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
-            set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
-        }
-
-        public Quaternion rotation
-        {
-            get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-            set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        /// <summary>
-        /// World scale, taken axis by axis (exact while no parent is rotated against a non-uniform
-        /// scale).
-        /// </summary>
-        public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
-        #endregion
-
-        #region Axes
-        /// <summary>
-        /// The blue axis; setting it turns the object to look that way with its up axis kept up.
-        /// </summary>
-        public Vector3 forward
-        {
-            get
+            if (value.sqrMagnitude > 0f)
             {
-                return rotation * Vector3.forward;
-            }
-            set
-            {
-                if (value.sqrMagnitude > 0f)
-                {
-                    rotation = Quaternion.LookRotation(value);
-                }
+                rotation = Quaternion.LookRotation(value);
             }
         }
+    }
 
-        /// <summary>
-        /// The red axis; setting it turns the object so that it points that way with up kept as
-        /// near to world up as it can be.
-        /// </summary>
-        public Vector3 right
+    /// <summary>Setting it keeps up as near to world up as can be.</summary>
+    public Vector3 right
+    {
+        get => rotation * Vector3.right;
+        set
         {
-            get
-            {
-                return rotation * Vector3.right;
-            }
-            set
-            {
-                Vector3 rightAxis = value.normalized;
-                if (rightAxis == Vector3.zero)
-                {
-                    return;
-                }
-                Vector3 forwardAxis = Vector3.Cross(rightAxis, Vector3.up);
-                if (forwardAxis.sqrMagnitude < 1e-8f)
-                {
-                    rotation = Quaternion.FromToRotation(Vector3.right, rightAxis);
-                    return;
-                }
-                rotation = Quaternion.LookRotation(forwardAxis, Vector3.Cross(forwardAxis, rightAxis));
-            }
-        }
-
-        public Vector3 up => rotation * Vector3.up;
-        #endregion
-
-        #region Space conversion
-        public Vector3 TransformPoint(Vector3 _Position)
-        {
-            Vector3 inParent = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, _Position);
-            return m_parent == null ? inParent : m_parent.TransformPoint(inParent);
-        }
-
-        public Vector3 InverseTransformPoint(Vector3 _Position)
-        {
-            Vector3 inParent = m_parent == null ? _Position : m_parent.InverseTransformPoint(_Position);
-            Vector3 unscaled = Quaternion.Inverse(m_localRotation) * (inParent - m_localPosition);
-            return new Vector3(SafeDivide(unscaled.x, m_localScale.x), SafeDivide(unscaled.y, m_localScale.y), SafeDivide(unscaled.z, m_localScale.z));
-        }
-
-        /// <summary>
-        /// Rotates a direction into world space (scale does not apply).
-        /// </summary>
-        public Vector3 TransformDirection(Vector3 _Direction)
-        {
-            return rotation * _Direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 _Direction)
-        {
-            return Quaternion.Inverse(rotation) * _Direction;
-        }
-
-        static float SafeDivide(float _Value, float _Divisor)
-        {
-            return _Divisor == 0f ? 0f : _Value / _Divisor;
-        }
-        #endregion
-
-        #region Movement
-        /// <summary>
-        /// Turns by Euler angles in degrees about the local axes.
-        /// </summary>
-        public void Rotate(Vector3 _EulerAngles)
-        {
-            m_localRotation = m_localRotation * Quaternion.Euler(_EulerAngles);
-        }
-
-        /// <summary>
-        /// Turns by _Angle degrees about _Axis given in local space.
-        /// </summary>
-        public void Rotate(Vector3 _Axis, float _Angle)
-        {
-            m_localRotation = m_localRotation * Quaternion.AngleAxis(_Angle, _Axis);
-        }
-
-        /// <summary>
-        /// The old two-argument form: spins in place by _Radians about the world axis _Axis.
-        /// </summary>
-        public void RotateAround(Vector3 _Axis, float _Radians)
-        {
-            rotation = Quaternion.AngleAxis(_Radians * Mathf.Rad2Deg, _Axis) * rotation;
-        }
-        #endregion
-
-        #region Hierarchy
-        /// <summary>
-        /// Setting it keeps the world position, rotation and scale.
-        /// </summary>
-        public Transform parent
-        {
-            get { return m_parent; }
-            set { SetParent(value, true); }
-        }
-
-        public int childCount => m_children.Count;
-
-        public void SetParent(Transform _Parent)
-        {
-            SetParent(_Parent, true);
-        }
-
-        public void SetParent(Transform _Parent, bool _WorldPositionStays)
-        {
-            if (ReferenceEquals(_Parent, m_parent))
+            Vector3 rightAxis = value.normalized;
+            if (rightAxis == Vector3.zero)
             {
                 return;
             }
-            for (Transform ancestor = _Parent; !ReferenceEquals(ancestor, null); ancestor = ancestor.m_parent)
+            Vector3 forwardAxis = Vector3.Cross(rightAxis, Vector3.up);
+            rotation = forwardAxis.sqrMagnitude < 1e-8f
+                ? Quaternion.FromToRotation(Vector3.right, rightAxis)
+                : Quaternion.LookRotation(forwardAxis, Vector3.Cross(forwardAxis, rightAxis));
+        }
+    }
+
+    public Vector3 up => rotation * Vector3.up;
+    #endregion
+
+    public Vector3 TransformPoint(Vector3 _Position)
+    {
+        Vector3 inParent = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, _Position);
+        return m_parent == null ? inParent : m_parent.TransformPoint(inParent);
+    }
+
+    public Vector3 InverseTransformPoint(Vector3 _Position)
+    {
+        Vector3 inParent = m_parent == null ? _Position : m_parent.InverseTransformPoint(_Position);
+        return Divide(Quaternion.Inverse(m_localRotation) * (inParent - m_localPosition), m_localScale);
+    }
+
+    public Vector3 TransformDirection(Vector3 _Direction) => rotation * _Direction;
+
+    static Vector3 Divide(Vector3 _Value, Vector3 _Divisor) => new Vector3(
+        _Divisor.x == 0f ? 0f : _Value.x / _Divisor.x, _Divisor.y == 0f ? 0f : _Value.y / _Divisor.y, _Divisor.z == 0f ? 0f : _Value.z / _Divisor.z);
+
+    /// <summary>Turns by Euler angles about the local axes.</summary>
+    public void Rotate(Vector3 _EulerAngles) => m_localRotation = m_localRotation * Quaternion.Euler(_EulerAngles);
+
+    /// <summary>Turns by _Angle degrees about a local axis.</summary>
+    public void Rotate(Vector3 _Axis, float _Angle) => m_localRotation = m_localRotation * Quaternion.AngleAxis(_Angle, _Axis);
+
+    /// <summary>The old form: spins by _Radians about the world axis _Axis.</summary>
+    public void RotateAround(Vector3 _Axis, float _Radians) => rotation = Quaternion.AngleAxis(_Radians * Mathf.Rad2Deg, _Axis) * rotation;
+
+    #region Hierarchy
+    /// <summary>Setting it keeps the world position, rotation and scale.</summary>
+    public Transform parent
+    {
+        get => m_parent;
+        set
+        {
+            if (ReferenceEquals(value, m_parent))
+            {
+                return;
+            }
+            for (Transform ancestor = value; !ReferenceEquals(ancestor, null); ancestor = ancestor.m_parent)
             {
                 if (ReferenceEquals(ancestor, this))
                 {
@@ -210,99 +121,52 @@ namespace UnityEngine
             }
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
-            Vector3 worldScale = lossyScale;
+            Vector3 worldScale = LossyScale;
             World.ChangeActivation(gameObject, () =>
             {
-                SetParentRaw(_Parent);
-                if (_WorldPositionStays)
-                {
-                    position = worldPosition;
-                    rotation = worldRotation;
-                    if (_Parent != null)
-                    {
-                        Vector3 parentScale = _Parent.lossyScale;
-                        m_localScale = new Vector3(SafeDivide(worldScale.x, parentScale.x), SafeDivide(worldScale.y, parentScale.y), SafeDivide(worldScale.z, parentScale.z));
-                    }
-                    else
-                    {
-                        m_localScale = worldScale;
-                    }
-                }
+                SetParentRaw(value);
+                position = worldPosition;
+                rotation = worldRotation;
+                m_localScale = value != null ? Divide(worldScale, value.LossyScale) : worldScale;
             });
         }
+    }
 
-        /// <summary>
-        /// Moves this under _Parent (at the end of its children) leaving the local values alone.
-        /// </summary>
-        internal void SetParentRaw(Transform _Parent)
+    /// <summary>Moves this to the end of _Parent's children, keeping local values.</summary>
+    internal void SetParentRaw(Transform _Parent)
+    {
+        m_parent?.m_children.Remove(this);
+        m_parent = _Parent;
+        _Parent?.m_children.Add(this);
+    }
+
+    public Transform GetChild(int _Index) => m_children[_Index];
+    public int GetChildCount() => m_children.Count;
+
+    public int childCount => m_children.Count;
+    public Transform FindChild(string _Name) => Find(_Name);
+
+    /// <summary>A child by name, or by a path such as "Arm/Hand".</summary>
+    public Transform Find(string _Name)
+    {
+        Transform current = this;
+        foreach (string part in _Name.Split('/'))
         {
-            if (!ReferenceEquals(m_parent, null))
+            current = current.m_children.FirstOrDefault(_Child => _Child.name == part);
+            if (current == null)
             {
-                m_parent.m_children.Remove(this);
-            }
-            m_parent = _Parent;
-            if (!ReferenceEquals(_Parent, null))
-            {
-                _Parent.m_children.Add(this);
-            }
-        }
-
-        public Transform GetChild(int _Index)
-        {
-            return m_children[_Index];
-        }
-
-        public int GetChildCount()
-        {
-            return m_children.Count;
-        }
-
-        /// <summary>
-        /// The direct child of that name, or a path of names such as "Arm/Hand".
-        /// </summary>
-        public Transform Find(string _Name)
-        {
-            Transform current = this;
-            foreach (string part in _Name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.m_children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        public Transform FindChild(string _Name)
-        {
-            return Find(_Name);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_children.ToArray())
-            {
-                child.parent = null;
+                return null;
             }
         }
-        #endregion
+        return current;
+    }
+    #endregion
 
-        internal override void CopyFrom(Component _Original, Func<Object, Object> _Map)
-        {
-            Transform original = (Transform)_Original;
-            m_localPosition = original.m_localPosition;
-            m_localRotation = original.m_localRotation;
-            m_localScale = original.m_localScale;
-        }
+    internal override void CopyFrom(Component _Original, Func<Object, Object> _Map)
+    {
+        Transform original = (Transform)_Original;
+        m_localPosition = original.m_localPosition;
+        m_localRotation = original.m_localRotation;
+        m_localScale = original.m_localScale;
     }
 }

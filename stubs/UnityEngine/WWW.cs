@@ -1,61 +1,48 @@
-// Stand-in for the game engine's WWW: a real HTTP GET in the background (through the http_proxy
-// setting when there is one), which a coroutine can yield on.
+// Stand-in for the game engine's WWW: a real HTTP GET in the background, through the http_proxy setting when there is one.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+/// <summary>A download started by the constructor; error is null for a 2xx answer.</summary>
+public class WWW
 {
-    /// <summary>
-    /// A download started by the constructor. Until isDone, text and bytes are empty and error is
-    /// null; afterwards error is null for a 2xx answer and a message otherwise.
-    /// </summary>
-    public class WWW
+    volatile bool m_done;
+    string m_text = string.Empty;
+    string m_error;
+
+    public WWW(string _Url) => Task.Run(() => Fetch(_Url));
+
+    public bool isDone => m_done;
+    public string text => m_done ? m_text : string.Empty;
+    public string error => m_done ? m_error : null;
+
+    async Task Fetch(string _Url)
     {
-        #region Fields
-        static readonly HttpClient m_client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-        volatile bool m_done;
-        byte[] m_bytes = new byte[0];
-        string m_text = string.Empty;
-        string m_error;
-        #endregion
-
-        public WWW(string _Url)
+        try
         {
-            url = _Url;
-            Task.Run(() => Fetch(_Url));
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+            if (handler.UseProxy)
+            {
+                handler.Proxy = new System.Net.WebProxy(proxy);
+            }
+            using HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(5) };
+            using HttpResponseMessage response = await client.GetAsync(_Url).ConfigureAwait(false);
+            m_text = System.Text.Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
+            if (!response.IsSuccessStatusCode)
+            {
+                m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
+            }
         }
-
-        #region Properties
-        public string url { get; }
-        public bool isDone => m_done;
-        public string text => m_done ? m_text : string.Empty;
-        public byte[] bytes => m_done ? m_bytes : new byte[0];
-        public string error => m_done ? m_error : null;
-        #endregion
-
-        async Task Fetch(string _Url)
+        catch (Exception exception)
         {
-            try
-            {
-                using (HttpResponseMessage response = await m_client.GetAsync(_Url).ConfigureAwait(false))
-                {
-                    m_bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    m_text = System.Text.Encoding.UTF8.GetString(m_bytes);
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
-                }
-            }
-            catch (Exception exception)
-            {
-                m_error = exception.Message;
-            }
-            finally
-            {
-                m_done = true;
-            }
+            m_error = exception.Message;
+        }
+        finally
+        {
+            m_done = true;
         }
     }
 }
