@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Upgrade = UpgradeTypes.UpgradeNames;
@@ -11,6 +10,7 @@ namespace Game.Tests
         public void ShopBuildsRowsWithSavedLevelLitAndButtonsInColumnOne()
         {
             PlayerPrefs.SetInt("ChargeVolume", 1);
+            PlayerPrefs.SetInt("ChargeTanks", 1);
             UpgradeTypes shop = Shop();
             UpgradeRoot[] rows = shop.PortionScrollAreaRoot.GetComponentsInChildren<UpgradeRoot>();
             Assert.Equal("Charge", rows[0].transform.Find("Title").GetComponent<tk2dTextMesh>().ShownText);
@@ -19,6 +19,9 @@ namespace Game.Tests
             Assert.Equal(2, bits.Length);
             Assert.True(bits[0].Light.activeSelf && !bits[1].Light.activeSelf);
             Assert.Empty(rows[1].GetComponentsInChildren<UpgradeBit>(true));
+            // A commodity bought as often as it has costs is still priced and clickable.
+            Assert.Equal("$50", rows[1].Button.GetComponent<UpgradeButton>().CostText.ShownText);
+            Assert.True(rows[1].Button.GetComponent<Collider>().enabled);
             Assert.InRange(rows[0].GetComponentInChildren<UpgradeBarbs>().transform.childCount, 1, 5);
             Assert.Equal(rows[1].Button.GetComponent<tk2dSprite>(), shop.Navigator.Columns[1].Elements[1].UIElement);
         }
@@ -113,7 +116,6 @@ namespace Game.Tests
             shop.Navigator = Make<GamepadScreenNave>();
             shop.Navigator.Columns = new[] { new GamepadScreenNave.Column(), new GamepadScreenNave.Column() };
             UpgradeRoot row = shop.UpgradeControl = Prefab("Row").AddComponent<UpgradeRoot>();
-            row.Costs = new List<int>();
             row.IconSprite = Part<tk2dSprite>(row, "Icon");
             row.IconSprite.SpriteNames = new[] { "Fuel", "Bolt" };
             Part<MeshRenderer>(row, "BG");
