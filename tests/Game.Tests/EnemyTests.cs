@@ -199,6 +199,15 @@ namespace Game.Tests
             EngineHost.Run(0.5f);
             Assert.Equal(1, ghouls[0].transform.childCount);
             Assert.Equal(0, ghouls[1].transform.childCount);
+            // Each line spans from its left boundary (-4..-1) to its right one (1..4).
+            for (int i = 0; i < 8; i++)
+            {
+                line = Make<GhoulCongo>();
+                line.GhoulGuy = ghoul;
+                line.Place(Spot(road, 50.0f));
+                ghouls = line.GetComponentsInChildren<Ghoul>();
+                Assert.True(ghouls[0].LocalPosX <= -0.999f && ghouls[2].LocalPosX >= 0.999f);
+            }
         }
 
         [Fact]
