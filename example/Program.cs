@@ -205,10 +205,14 @@ public static class Program
         rider.AddComponent<BoxCollider>();
         Player player = rider.AddComponent<Player>();
         player.Orbit = orbit;
+        // The bike model faces backwards, as the aim cone and the practice zombie expect;
+        // BikeForward, turned back again, points along the road.
         player.Bike = NewObject("Bike", rider.transform, Vector3.zero);
+        player.Bike.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
         player.Bike.layer = playerLayer;
         player.Bike.AddComponent<BoxCollider>();
-        player.BikeForward = NewObject("BikeForward", player.Bike.transform, Vector3.forward).transform;
+        player.BikeForward = NewObject("BikeForward", player.Bike.transform, Vector3.back).transform;
+        player.BikeForward.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
         m_shotgunArm = NewObject("ShotgunArm", rider.transform, new Vector3(0.5f, 1.2f, 0.0f)).AddComponent<ShotgunArm>();
 
         GameObject gameCam = NewObject("GameCam", root.transform, new Vector3(0.0f, 4.0f, -9.0f));

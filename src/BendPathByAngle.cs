@@ -49,7 +49,7 @@ public class BendPathByAngle : JabJect
             nextPos.x = Mathf.Cos(nextProgress * JabMath.LinearInterpolate(0, Mathf.PI * 2, RotationAmountFlat)) * Radius - Mathf.Cos(0) * Radius;
             nextPos.z = Mathf.Sin(nextProgress * JabMath.LinearInterpolate(0, Mathf.PI * 2, RotationAmountFlat)) * Radius;
 
-            nextPos.y = HeightOffset * KnotIndex;
+            nextPos.y = HeightOffset * (KnotIndex + 1);
 
             knots[KnotIndex].outvec = pos;
             knots[KnotIndex].invec = pos;

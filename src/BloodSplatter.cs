@@ -15,6 +15,7 @@ public class BloodSplatter : JabSingleton<BloodSplatter> {
 
     public void GoSplat()
     {        
+        Alpha = 1;
     }
 
     protected void Update()

@@ -43,14 +43,14 @@ public class CarWreckage : RoadWreckage
         Vector3 UpVector;
 
         // A null block aborts placement; blocks already added are released by OnOutOfRangeDestroy.
-        PathIterativeBlocks.NavBlock Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(JabSingleton<Player>.Instance.Orbit.Path, fOriginalAlpha, DesiredDistance - 1);
+        PathIterativeBlocks.NavBlock Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(_Orbiter.Path, fOriginalAlpha, DesiredDistance - 1);
         if (Blocker == null)
         {
             OnOutOfRangeDestroy();
             return;
         }
         m_blocks.Add(Blocker);
-        Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(JabSingleton<Player>.Instance.Orbit.Path, fOriginalAlpha, DesiredDistance + 1);
+        Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(_Orbiter.Path, fOriginalAlpha, DesiredDistance + 1);
         if (Blocker == null)
         {
             OnOutOfRangeDestroy();
@@ -59,7 +59,7 @@ public class CarWreckage : RoadWreckage
         m_blocks.Add(Blocker);
 
         // The centre block is added last because its UpVector and position place the wreck itself.
-        Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(JabSingleton<Player>.Instance.Orbit.Path, fOriginalAlpha, DesiredDistance, out UpVector);
+        Blocker = JabSingleton<PathIterativeBlocks>.Instance.AddBlock(_Orbiter.Path, fOriginalAlpha, DesiredDistance, out UpVector);
         if (Blocker == null)
         {
             OnOutOfRangeDestroy();

@@ -49,13 +49,13 @@ public class ConnectPath : JabJect
     /// </summary>
     public void ConnectTo(MegaShape _Shape)
     {
-        m_previousConnectedPath = _Shape;
         bool changed = false;
-        if (PreviousPath != _Shape)
+        if (m_previousConnectedPath != _Shape)
         {
             changed = true;
             PreviousPath = _Shape;
         }
+        m_previousConnectedPath = _Shape;
 
         if (_Shape != null)
         {

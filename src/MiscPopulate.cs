@@ -47,6 +47,7 @@ public class MiscPopulate : EnemyPopulate
 				// delete them all
 			}
 			Props = m_props.ToArray();
+			m_zombieArmAdded = false;
 		}
 	}
 	#endregion

@@ -116,7 +116,7 @@ public class Zombie : Enemy
 		}
 		
 		// Decrements only when Start counted this zombie, which keeps NumZombies balanced.
-		if(AdheredReservedCount)
+		if(m_counted)
 		{
 			--NumZombies;
 		}
@@ -210,6 +210,7 @@ public class Zombie : Enemy
 	public GameObject Blood;
 	public CashWad Cash;
 	private bool m_exploded = false;
+	private bool m_counted = false;
 	#endregion
 	
 	#region Properties
@@ -272,6 +273,7 @@ public class Zombie : Enemy
 		if(AdheredReservedCount)
 		{
 			++NumZombies;
+			m_counted = true;
 			if(NumZombies > 50)
 			{
 			}

@@ -17,6 +17,11 @@ public class ZombieCardboard : Enemy
 	protected override void Start()
 	{
 		base.Start();
+		JabSingleton<ShotgunTargetManager>.Instance.AddTarget(gameObject, Vector3.up);
+		if(AdhereReserveCount)
+		{
+			++NumCardboardZombies;
+		}
 	}
 
 	public override void Place(PathOrbiter _Orbiter)

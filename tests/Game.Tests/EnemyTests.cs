@@ -46,12 +46,14 @@ namespace Game.Tests
             prefab.FemaleZombieTorso = Prefab("f");
             prefab.ZombieArm = prefab.Blood = Prefab("A");
             prefab.Cash = Add<CashWad>(Prefab("Cash").transform);
+            int tally = Tally<Zombie>("NumZombies");
             Zombie Spawn()
             {
                 Zombie zombie = null;
                 for (int i = 0; i < 20 && zombie == null; i++)
                 {
                     zombie = Object.Instantiate(prefab, Vector3.forward * 10.0f, Quaternion.identity);
+                    zombie.AdheredReservedCount = true;
                     Frames(1);
                 }
                 return zombie;
@@ -93,6 +95,7 @@ namespace Game.Tests
 
             Make<RivalBike>().enabled = false;
             Assert.True(Spawn() == null);
+            Assert.Equal(tally, Tally<Zombie>("NumZombies"));
         }
 
         [Fact]
@@ -151,15 +154,18 @@ namespace Game.Tests
         public void CardboardBurstsAwayWhenShotOrHonked()
         {
             Rider(Road(100.0f));
-            Rigidbody Card()
+            Markers();
+            Rigidbody Card(Vector3 _Position)
             {
-                ZombieCardboard card = Make<ZombieCardboard>("Card", Vector3.forward * 10.0f);
+                ZombieCardboard card = Make<ZombieCardboard>("Card", _Position);
                 Add<BoxCollider>(card);
                 return Body(Make<DestroyableNode>("Piece", card.Position), card.transform);
             }
-            Rigidbody shot = Card(), honked = Card();
-            Frames(1);
-            shot.transform.parent.GetComponent<ZombieCardboard>().ShotgunHit();
+            // The honked one stands outside the aim cone, so the shot reaches only the other.
+            Rigidbody shot = Card(Vector3.forward * 10.0f), honked = Card(new Vector3(5.0f, 0.0f, 10.0f));
+            JabSingleton<ShotgunArm>.Instance.Ammo = 1;
+            Frames(3);
+            Click(JabSingleton<PowerButtonManager>.Instance.ShotGunFire);
             honked.transform.parent.SendMessage(Enter, Make<BoxCollider>("Horn"));
             foreach (Rigidbody piece in new[] { shot, honked })
             {

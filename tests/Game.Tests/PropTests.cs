@@ -200,7 +200,8 @@ namespace Game.Tests
         [Fact]
         public void PassedPropGoesFarBehindWhileAheadAndPlacedWreckStay()
         {
-            PathConnecter road = Road(460.0f);
+            // The wreck's 100 units ahead lie on the second piece.
+            PathConnecter road = Road(50.0f, 410.0f);
             Rider(road, 100.0f);
             RoadProp passed = Make<RoadProp>();
             passed.Place(Spot(road, 5.0f));

@@ -25,6 +25,7 @@ namespace Game.Tests
             Near(knots[2].p - handle, knots[2].invec);
             Assert.Equal(50.0f, handle.magnitude, 3);
             Assert.True(Vector3.Dot(handle.normalized, new Vector3(-1, 0, 1).normalized) > 0.99f);
+            Assert.True(Vector3.Dot(handle.normalized, (knots[3].p - knots[1].p).normalized) > 0.9999f);
         }
 
         [Fact]
@@ -52,6 +53,9 @@ namespace Game.Tests
             Assert.Equal(1, fired);
             Near(new Vector3(15, 0, 0), path.Position);
             Near(new Vector3(20, 0, 0), path.Shape.FindPositionAtAlphaWorld(1.0f));
+            path.PreviousPath = Shape(0, 20);
+            Frames(2);
+            Assert.Equal(2, fired);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -91,8 +92,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The player riding the first piece of the road at _Speed, with a bike, a box on the Player
-        /// layer, and the game manager.
+        /// The player riding the first piece of the road at _Speed, with a bike that faces backwards
+        /// as its model does, BikeForward along the road, a box on the Player layer, and the game
+        /// manager.
         /// </summary>
         protected static Player Rider(PathConnecter _Road, float _Speed = 0.0f)
         {
@@ -105,9 +107,33 @@ namespace Game.Tests
             player.Orbit.Speed = _Speed;
             player.Bike = new GameObject("Bike");
             player.Bike.transform.parent = player.transform;
-            player.BikeForward = player.Bike.transform;
+            player.Bike.transform.forward = Vector3.back;
+            player.BikeForward = new GameObject("BikeForward").transform;
+            player.BikeForward.parent = player.transform;
             Make<GameManager>().TargetPopulate = new GameObject("Targets").transform;
             return player;
+        }
+
+        /// <summary>
+        /// The aim-marker camera with its marker prefab, the game camera it copies, and the fire
+        /// button.
+        /// </summary>
+        protected ShotgunTargetManager Markers()
+        {
+            Make<GameCam>("GameCam", Vector3.up * 5.0f).gameObject.AddComponent<Camera>();
+            Make<PowerButtonManager>().ShotGunFire = Button<JabUIObj>("Fire");
+            ShotgunTargetManager markers = Make<Camera>("AimCam").gameObject.AddComponent<ShotgunTargetManager>();
+            markers.Target = Prefab("Marker").AddComponent<ShotgunTarget>();
+            markers.Target.gameObject.AddComponent<MeshRenderer>();
+            return markers;
+        }
+
+        /// <summary>
+        /// The value of T's private static tally _Name.
+        /// </summary>
+        protected static int Tally<T>(string _Name)
+        {
+            return (int)typeof(T).GetField(_Name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
         /// <summary>

@@ -73,6 +73,9 @@ namespace Game.Tests
             Assert.Equal(5, misc.Props.Count(_Prop => _Prop == misc.ZombieHand));
             manager.ResetGame();
             Assert.Equal(new[] { crate }, misc.Props);
+            manager.NumRivalsKnockedThisGame = 2;
+            Frames(1);
+            Assert.Equal(6, misc.Props.Length);
         }
 
         [Fact]
@@ -80,12 +83,17 @@ namespace Game.Tests
         {
             Player player = Rider(Road(1000.0f), 50.0f);
             Make<DistanceCounter>();
+            Markers();
             ZombieStraightLinePopulate line = Populate<ZombieStraightLinePopulate>(player);
             line.ZombieNormal = Prop<ZombieCardboard>("Cutout");
+            int before = Tally<ZombieCardboard>("NumCardboardZombies");
             Frames(30);
+            player.Orbit.Speed = 0.0f;
+            Frames(1);
             ZombieCardboard[] cutouts = line.PopulateTarget.GetComponentsInChildren<ZombieCardboard>();
             Assert.NotEmpty(cutouts);
             Assert.All(cutouts, _Cutout => Assert.True(_Cutout.AdhereReserveCount));
+            Assert.Equal(before + cutouts.Length, Tally<ZombieCardboard>("NumCardboardZombies"));
         }
 
         [Fact]

@@ -10,16 +10,12 @@ namespace Game.Tests
         public void FireKillsEnemiesMarkedInUpgradedAimCone()
         {
             Rider(Road(100.0f));
-            Make<GameCam>("GameCam", Vector3.up * 5.0f).gameObject.AddComponent<Camera>();
             GameSettings settings = JabSingleton<GameSettings>.Instance;
             settings.SetupUpgrades(new[] { new UpgradeTypes.UpgradeNames { UpgradeName = UpgradeTypes.UpgradeEnum.ShotgunAimAndRadius, Costs = new[] { 1 } } });
             settings.SetUpgradeValue("ShotgunAimAndRadius", 1);
-            ShotgunTargetManager markers = Make<Camera>("AimCam").gameObject.AddComponent<ShotgunTargetManager>();
-            markers.Target = Prefab("Marker").AddComponent<ShotgunTarget>();
-            markers.Target.gameObject.AddComponent<MeshRenderer>();
-            Make<PowerButtonManager>().ShotGunFire = Button<JabUIObj>("Fire");
+            ShotgunTargetManager markers = Markers();
             ShotgunArm arm = Make<ShotgunArm>();
-            Enemy inCone = Make<Enemy>("InCone", Vector3.back * 30.0f), aside = Make<Enemy>("Aside", new Vector3(15.0f, 0.0f, -30.0f));
+            Enemy inCone = Make<Enemy>("InCone", Vector3.forward * 30.0f), aside = Make<Enemy>("Aside", new Vector3(15.0f, 0.0f, 30.0f));
             Frames(1);
             Renderer shown = markers.AddTarget(inCone.gameObject, Vector3.zero).GetComponent<Renderer>(), hidden = markers.AddTarget(aside.gameObject, Vector3.zero).GetComponent<Renderer>();
             Frames(2);
@@ -50,8 +46,10 @@ namespace Game.Tests
             Transform particle = Make<BloodParticleRotate>().transform;
             Frames(1);
             lens.AddBlood();
-            overlay.color = Color.white;
+            JabSingleton<BloodSplatter>.Instance.GoSplat();
             EngineHost.Run(0.3f);
+            Assert.Equal(0.7f, overlay.color.a, 1);
+            Assert.Equal(32.0f, overlay.transform.localScale.y, 0);
             tk2dSprite blood = lens.GetComponentInChildren<tk2dSprite>();
             float alpha = blood.color.a;
             Assert.Equal(Vector3.one, blood.transform.localScale);
