@@ -18,7 +18,7 @@ public class LongCar : RoadWreckage
         GameObject AnotherPiece = (GameObject)Instantiate(RubbleParts[0]);
         // The rubble's Z extent is laid across the path once its right axis points along the path.
         float HalfOfSize = AnotherPiece.GetComponent<Collider>().bounds.size.z * 0.5f;
-        _Orbiter.SetSideDistance(JabMath.RandomFloatInRange(-14.0f + HalfOfSize / 2.0f, 14.0f - HalfOfSize / 2.0f));
+        _Orbiter.SetSideDistance(JabMath.RandomFloatInRange(-14.0f + HalfOfSize, 14.0f - HalfOfSize));
         base.Place(_Orbiter);
 
         AnotherPiece.transform.right = _Orbiter.PathForward;

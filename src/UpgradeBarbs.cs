@@ -37,7 +37,10 @@ public class UpgradeBarbs : JabJect {
                 New.transform.localScale = Vector3.one;
                 New.gameObject.layer = gameObject.layer;
             }
-            chance += 0.1f;
+            else
+            {
+                chance += 0.1f;
+            }
         }
         enabled = false;
 	}	

@@ -65,7 +65,6 @@ public class Zombie : Enemy
 			cw.transform.parent = JabSingleton<GameManager>.Instance.TargetPopulate;
 			// Lifts the cash one unit so it does not spawn inside the ground at the zombie's feet.
 			cw.PosY += 1;
-			GetComponent<Collider>().enabled = false;
 			Destroy(GetComponent<Rigidbody>());
 			m_isDying = true;
 			m_zombieAnim.CrossFade("death");
@@ -73,9 +72,10 @@ public class Zombie : Enemy
 			StartCoroutine(DoneDying(m_zombieAnim["death"].length * 0.95f));
 			
 			GameObject blood = (GameObject) Instantiate(Blood);
-			// The collider is disabled above but still has bounds, so its centre can place the
-			// blood.
+			// The collider is disabled only once its centre has placed the blood, as a disabled
+			// collider has empty bounds.
 			blood.transform.position = GetComponent<Collider>().bounds.center;
+			GetComponent<Collider>().enabled = false;
 			JabSingleton<GameSettings>.Instance.NumZombiesKilled += 1;
 			
 			Destroy(gameObject); 	
@@ -85,8 +85,9 @@ public class Zombie : Enemy
 	
 	public override void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplostionForce, float _ExplotionRadius)
 	{
-		// m_exploded stops overlapping explosions from spawning gibs and blood more than once.
-		if(m_exploded)
+		// m_exploded stops overlapping explosions, and m_isDying a zombie already dying from a bike or
+		// shotgun hit, from spawning gibs and blood again.
+		if(m_exploded || m_isDying)
 		{
 			return;
 		}

@@ -66,7 +66,10 @@ public class Collider : Component
 {
     public bool enabled { get; set; } = true;
 
-    public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    /// <summary>Empty, at the origin, while the collider is disabled or inactive, as in the engine.</summary>
+    public Bounds bounds => enabled && gameObject.activeInHierarchy ? ShapeBounds : default;
+
+    internal virtual Bounds ShapeBounds => new Bounds(transform.position, Vector3.zero);
 
     /// <summary>Casts against this collider only; a ray from inside misses.</summary>
     public bool Raycast(Ray _Ray, out RaycastHit _HitInfo, float _MaxDistance)
@@ -87,7 +90,7 @@ public class Collider : Component
 /// <summary>A unit box (-0.5 to 0.5 on each axis) in its transform's space.</summary>
 public class BoxCollider : Collider
 {
-    public override Bounds bounds => UnitBox.WorldBounds(transform);
+    internal override Bounds ShapeBounds => UnitBox.WorldBounds(transform);
 
     internal override bool RaycastShape(Ray _Ray, out RaycastHit _HitInfo, float _MaxDistance) => UnitBox.Raycast(this, _Ray, out _HitInfo, _MaxDistance);
 }

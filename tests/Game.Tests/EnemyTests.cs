@@ -44,7 +44,8 @@ namespace Game.Tests
             prefab.FemaleZombieModels = new[] { prefab.FemaleZombieHead = Model("F") };
             prefab.MaleZombieTorso = Prefab("m");
             prefab.FemaleZombieTorso = Prefab("f");
-            prefab.ZombieArm = prefab.Blood = Prefab("A");
+            prefab.ZombieArm = Prefab("A");
+            prefab.Blood = Add<BloodParticleRotate>(Prefab("Blood").transform).gameObject;
             prefab.Cash = Add<CashWad>(Prefab("Cash").transform);
             int tally = Tally<Zombie>("NumZombies");
             Zombie Spawn()
@@ -73,7 +74,9 @@ namespace Game.Tests
                 Zombie shot = Spawn();
                 Transform heap = shot.transform.parent = new GameObject().transform;
                 char sex = shot.transform.GetChild(0).name[0];
+                Vector3 centre = shot.GetComponent<Collider>().bounds.center;
                 shot.ShotgunHit();
+                Near(centre, Object.FindObjectOfType<BloodParticleRotate>().transform.position);
                 kills++;
                 for (int i = 1; i < heap.childCount; i++)
                 {

@@ -163,10 +163,5 @@ namespace Game.Tests
             combine.Combine();
             return combine;
         }
-
-        static void Near(Vector3 _Expected, Vector3 _Actual)
-        {
-            Assert.True((_Expected - _Actual).magnitude < 0.01f, _Expected.ToString("F3") + " != " + _Actual.ToString("F3"));
-        }
     }
 }

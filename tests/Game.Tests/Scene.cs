@@ -40,6 +40,11 @@ namespace Game.Tests
             }
         }
 
+        protected static void Near(Vector3 _Expected, Vector3 _Actual)
+        {
+            Assert.True((_Expected - _Actual).magnitude < 0.01f, _Expected.ToString("F3") + " != " + _Actual.ToString("F3"));
+        }
+
         /// <summary>
         /// A new live object holding T.
         /// </summary>
