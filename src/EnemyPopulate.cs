@@ -58,15 +58,15 @@ public class EnemyPopulate : JabJect
 	
 	virtual protected void FixedUpdate()
 	{
-		m_roadProp -= JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
+		m_distanceToNextProp -= JabSingleton<DistanceCounter>.Instance.DistanceTravelledLastFixedUpdate;
 	}
 	
 	virtual protected void Update()
 	{
-		if(m_roadProp < 0.0f)
+		if(m_distanceToNextProp < 0.0f)
 		{
 			// Example: frequency 1 and fudge 0.1 give a spawn every 0.9 to 1.1 units.
-			m_roadProp = PopulateFrequency + JabMath.RandomFloatInRange(-PopulateFudge, PopulateFudge);
+			m_distanceToNextProp = PopulateFrequency + JabMath.RandomFloatInRange(-PopulateFudge, PopulateFudge);
 			
 			PathOrbiter orbiter = GetComponent<PathOrbiter>();
 			
@@ -93,7 +93,7 @@ public class EnemyPopulate : JabJect
 	#region Fields
 	private int m_madeLast = -1;
 	public float PopulateFrequency = 1.0f;
-	private float m_roadProp = 0.0f;
+	private float m_distanceToNextProp = 0.0f;
 	public Transform PopulateTarget;
 	public RoadProp[] Props;
 	public PathOrbiter PlayerOrbiter;

@@ -25,19 +25,19 @@ public class GhoulCongo : RoadProp
         {
             // i/2 gives 0, 1/2 and 1, so the ghouls stand from LeftBoundry to RightBoundry. For
             // example, -3 to 3 gives -3, 0 and 3.
-            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, (float)i / 2.0f));
+            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, i / 2.0f));
             _Orbiter.OffsetByAlphaGuesstimate(-7.0f);
-            Ghoul Squirrel = GameObject.Instantiate(GhoulGuy.gameObject).GetComponent<Ghoul>();
-            Squirrel.transform.parent = transform;
-            Squirrel.transform.position = _Orbiter.SidePathPosition;
-            Squirrel.transform.localPosition += Vector3.up *3.0f;
-            Squirrel.transform.forward = -_Orbiter.PathForward;
+            Ghoul NewGhoul = GameObject.Instantiate(GhoulGuy.gameObject).GetComponent<Ghoul>();
+            NewGhoul.transform.parent = transform;
+            NewGhoul.transform.position = _Orbiter.SidePathPosition;
+            NewGhoul.transform.localPosition += Vector3.up *3.0f;
+            NewGhoul.transform.forward = -_Orbiter.PathForward;
             // Every ghoul in the line shares one direction, so they strafe in step.
-            Squirrel.GoingRight = GoingRight;
+            NewGhoul.GoingRight = GoingRight;
             
 
-            JabSingleton<PushToFloor>.Instance.SetToFloor(Squirrel.gameObject, 0.75f);
-            m_ghouls.Add(Squirrel);
+            JabSingleton<PushToFloor>.Instance.SetToFloor(NewGhoul.gameObject, 0.75f);
+            m_ghouls.Add(NewGhoul);
         }
 
     }

@@ -13,11 +13,11 @@ public class GhoulPopulate : RoadProp
         base.Place(_Orbiter);
 
         _Orbiter.OffsetByAlphaGuesstimate(-3.0f);
-        GameObject Daddy = (GameObject)Instantiate(GhoulGuy.gameObject, _Orbiter.Position, Quaternion.identity);
-        Daddy.transform.parent = transform;
+        GameObject NewGhoul = (GameObject)Instantiate(GhoulGuy.gameObject, _Orbiter.Position, Quaternion.identity);
+        NewGhoul.transform.parent = transform;
 
         // Lifted 4 units above the path point.
-        Daddy.transform.position += Vector3.up * 4.0f;
-        Daddy.transform.forward = -_Orbiter.PathForward;
+        NewGhoul.transform.position += Vector3.up * 4.0f;
+        NewGhoul.transform.forward = -_Orbiter.PathForward;
     }
 }

@@ -13,10 +13,10 @@ public class HangingSign : RoadProp
         // Hangers go 10 units up, with a horizontal offset between -10 and 10.
         for (int i = JabMath.RandomIntInRange(0, 4); i > 0; --i)
         {
-            float RandomHeight = JabMath.RandomFloatInRange(-10.0f, 10.0f);
+            float RandomSideOffset = JabMath.RandomFloatInRange(-10.0f, 10.0f);
             GameObject Hanger = Instantiate(Hangers[JabMath.RandomIntInRange(0, Hangers.Length)].gameObject) as GameObject;
             Hanger.transform.parent = transform;
-            Hanger.transform.localPosition = Vector3.up * 10.0f + Vector3.right * RandomHeight;
+            Hanger.transform.localPosition = Vector3.up * 10.0f + Vector3.right * RandomSideOffset;
         }
     }
 

@@ -9,8 +9,8 @@ public class PopulateRegulator : JabSingleton<PopulateRegulator>
 	private const float m_finalRoadWreckagePopulate = 50.0f;
 	private const float m_startZombiePopulate = 10.0f;
 	private const float m_finalZombiePopulate = 1.0f;
-	private const float m_startBillboardPopualte = 80.0f;
-	private const float m_finalBillboardPopualte = 20.0f;
+	private const float m_startBillboardPopulate = 80.0f;
+	private const float m_finalBillboardPopulate = 20.0f;
 	private const float m_startLongCarPopulate = 80.0f;
 	private const float m_finalLongCarPopulate = 30.0f;
 	private const float m_startCratePopulate = 100.0f;
@@ -53,7 +53,7 @@ public class PopulateRegulator : JabSingleton<PopulateRegulator>
 		float progress = Mathf.Clamp01(m_distanceTravelled / MaxDistance);
 		SetFrequency(RoadWreckagePopulate, m_startRoadWreckagePopulate, m_finalRoadWreckagePopulate, progress);
 		SetFrequency(ZombiePopulate, m_startZombiePopulate, m_finalZombiePopulate, progress);
-		SetFrequency(BillboardPopulate, m_startBillboardPopualte, m_finalBillboardPopualte, progress);
+		SetFrequency(BillboardPopulate, m_startBillboardPopulate, m_finalBillboardPopulate, progress);
 		SetFrequency(LongCarPopulate, m_startLongCarPopulate, m_finalLongCarPopulate, progress);
 		SetFrequency(CratesPopulate, m_startCratePopulate, m_finalCratePopulate, progress);
 		SetFrequency(GargoylePopulate, m_startGargoylePopulate, m_finalGargoylePopulate, progress);

@@ -50,9 +50,9 @@ public class SZAdManager : JabSingleton<SZAdManager>
 	/// <summary>
 	/// The argument is the reward amount and is added straight to cash.
 	/// </summary>
-	public void FinishedRewardVideo(int lol)
+	public void FinishedRewardVideo(int _Amount)
 	{
-		JabSingleton<GameManager>.Instance.CashAmount += lol;
+		JabSingleton<GameManager>.Instance.CashAmount += _Amount;
 	}
 	
 	

@@ -18,18 +18,16 @@ public class ZombieStraightLinePopulate : EnemyPopulate
 
 	protected override RoadProp DoPlace(PathOrbiter orbiter)
 	{
-		float alpha = orbiter.Alpha;
-
 		// Always places m_zombieToUse, which Start sets to ZombieNormal.
-		RoadProp me = DoPlace(orbiter, m_zombieToUse);
-		Zombie zom = me as Zombie;
+		RoadProp placed = DoPlace(orbiter, m_zombieToUse);
+		Zombie zom = placed as Zombie;
 		if(zom != null)
 		{
 			zom.AdheredReservedCount = true;
 		}
 		else
 		{
-			(me as ZombieCardboard).AdhereReserveCount = true;
+			(placed as ZombieCardboard).AdhereReserveCount = true;
 		}
 		
 		AdhereReserveCount = true;
