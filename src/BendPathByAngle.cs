@@ -25,7 +25,7 @@ public class BendPathByAngle : JabJect
 
             // Knots are spread evenly along the arc from 0 to 1; this needs at least two knots,
             // since one knot divides zero by zero.
-            float progress = (float)KnotIndex / (float)(knots.Count - 1);
+            float progress = (float)KnotIndex / (knots.Count - 1);
 
             // The arc covers RotationAmountFlat of a full turn, and subtracting Radius puts the
             // first knot at the origin, e.g. Radius 10, progress 0 gives x 0.
@@ -39,7 +39,7 @@ public class BendPathByAngle : JabJect
                 print(pos);
 
             knots[KnotIndex].p = pos;
-            float nextProgress = (float)(KnotIndex + 1) / (float)(knots.Count - 1);
+            float nextProgress = (float)(KnotIndex + 1) / (knots.Count - 1);
             // Past the last knot the next point wraps to the start.
             if (nextProgress > 1f)
                 nextProgress = 0;

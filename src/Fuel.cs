@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Fuel : RoadProp
 {
-    public Fuel()
-    {
-    }
     public override void Place(PathOrbiter _Orbiter)
     {
         // Cleared before base.Place runs, so that placement sees the flag off.

@@ -21,12 +21,6 @@ public class ShotgunTarget : JabJect
 			transform.parent = Target.transform;
 			transform.localPosition = LocalOffset;
 		}
-		
-		
-		
-		Vector3 d = ( Target.transform.position - Position);
-		d.Normalize();
-		
 	}
 	
 	private void ShotGunFired(JabJect j, object o)

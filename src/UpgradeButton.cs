@@ -93,9 +93,9 @@ public class UpgradeButton : JabJect {
             }
             else
             {
-                if ((int)PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString()) < Costs.Count)
+                if (PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString()) < Costs.Count)
                 {
-                    return Costs[(int)PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString())];
+                    return Costs[PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString())];
                 }
                 else
                 {
@@ -118,14 +118,13 @@ public class UpgradeButton : JabJect {
     /// </summary>
     public void SetCost()
     {
-        tk2dTextMesh Text = CostText;
-        Text.text = "$" + Cost.ToString();
+        CostText.text = "$" + Cost.ToString();
         // A zero price shows as blank text rather than "$0".
-        if (Text.text == "$0")
+        if (CostText.text == "$0")
         {
-            Text.text = string.Empty;            
+            CostText.text = string.Empty;            
         }
-        Text.Commit();
+        CostText.Commit();
         if (transform.parent.GetComponent<UpgradeRoot>().IsCommodity)
         {
             GetComponent<tk2dSprite>().color = Color.white;
@@ -137,7 +136,7 @@ public class UpgradeButton : JabJect {
                 GetComponent<tk2dSprite>().color = Color.black;
             }
             // Maxed upgrades turn grey; this overrides the black set for a zero cost.
-            if ((int)PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString()) >= transform.parent.GetComponent<UpgradeRoot>().NumBars)
+            if (PlayerPrefs.GetInt(transform.parent.GetComponent<UpgradeRoot>().UpgradeName.ToString()) >= transform.parent.GetComponent<UpgradeRoot>().NumBars)
             {
                 GetComponent<tk2dSprite>().color = Color.grey;
             }

@@ -58,12 +58,8 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen> {
         Slider.GetComponent<ScrollArea>().LocalPosY = localCameraUpper;
         Slider.GetComponent<ScrollArea>().LowerOffset = localCameraUpper;
 
-        float localCameraLower = -transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0, Screen.height, Slider.LocalPosZ))).y;
-
         float ScrollAreaHeight = Mathf.Abs(maxY - minY);        
         float screenHeight = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0, Screen.height, Slider.LocalPosZ))).y;
-
-        float upperLimit = ScrollAreaHeight - screenHeight;
 
         // Upper limit is content height minus two screen heights measured from the local origin.
         Slider.GetComponent<ScrollArea>().UpperOffset = ScrollAreaHeight - (screenHeight * 2);
@@ -107,12 +103,8 @@ public class UpgradeScreen : JabSingleton<UpgradeScreen> {
         Slider.GetComponent<ScrollArea>().LocalPosY = localCameraUpper;
         Slider.GetComponent<ScrollArea>().LowerOffset = localCameraUpper;
 
-        float localCameraLower = -transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0, Screen.height, Slider.LocalPosZ))).y;
-
         float ScrollAreaHeight = Mathf.Abs(maxY - minY);
         float screenHeight = transform.InverseTransformPoint(GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0, Screen.height, Slider.LocalPosZ))).y;
-
-        float upperLimit = ScrollAreaHeight - screenHeight;
 
         Slider.GetComponent<ScrollArea>().UpperOffset = ScrollAreaHeight - (screenHeight*2);
     }
