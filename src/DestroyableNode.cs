@@ -23,10 +23,10 @@ public class DestroyableNode : RoadProp
 	
 	#region Enemy overrides
 	
-	public override void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplostionForce, float _ExplotionRadius)
+	public override void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplosionForce, float _ExplosionRadius)
 	{
 		Rigidize();
-		GetComponent<Rigidbody>().AddExplosionForce(_ExplostionForce, _ExplosionPosition, _ExplotionRadius);
+		GetComponent<Rigidbody>().AddExplosionForce(_ExplosionForce, _ExplosionPosition, _ExplosionRadius);
 	}
 	protected override void Start()
 	{

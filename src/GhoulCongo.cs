@@ -18,14 +18,14 @@ public class GhoulCongo : RoadProp
 
         // Moves 21 ahead first, so the three -7 steps end back at the starting point.
         _Orbiter.OffsetByAlphaGuesstimate(21.0f);
-        float LeftBoundry = JabMath.RandomFloatInRange(-4.0f, -1.0f);
-        float RightBoundry = JabMath.RandomFloatInRange(1.0f, 4.0f);
+        float LeftBoundary = JabMath.RandomFloatInRange(-4.0f, -1.0f);
+        float RightBoundary = JabMath.RandomFloatInRange(1.0f, 4.0f);
         bool GoingRight = JabMath.RandomIntInRange(0, 2) == 1;
         for (int i = 0; i < 3; ++i)
         {
-            // i/2 gives 0, 1/2 and 1, so the ghouls stand from LeftBoundry to RightBoundry. For
+            // i/2 gives 0, 1/2 and 1, so the ghouls stand from LeftBoundary to RightBoundary. For
             // example, -3 to 3 gives -3, 0 and 3.
-            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundry, RightBoundry, i / 2.0f));
+            _Orbiter.SetSideDistance(JabMath.LinearInterpolate(LeftBoundary, RightBoundary, i / 2.0f));
             _Orbiter.OffsetByAlphaGuesstimate(-7.0f);
             Ghoul NewGhoul = GameObject.Instantiate(GhoulGuy.gameObject).GetComponent<Ghoul>();
             NewGhoul.transform.parent = transform;

@@ -66,7 +66,7 @@ public class RoadProp : JabJect
         Destroy(gameObject);
     }
 
-    public virtual void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplostionForce, float _ExplotionRadius)
+    public virtual void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplosionForce, float _ExplosionRadius)
     {
     }
     #endregion

@@ -83,7 +83,7 @@ public class Zombie : Enemy
 		
 	}
 	
-	public override void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplostionForce, float _ExplotionRadius)
+	public override void ExplosionInVicinity(Vector3 _ExplosionPosition, float _ExplosionForce, float _ExplosionRadius)
 	{
 		// m_exploded stops overlapping explosions, and m_isDying a zombie already dying from a bike or
 		// shotgun hit, from spawning gibs and blood again.
